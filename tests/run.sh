@@ -17,6 +17,16 @@ done
 grep -q '^Completed\.$' <<<"$out" || ok=1
 check "the job" $ok
 
+# A missing service key is reported, not a crash: first with neither key, then with RapiMgr alone.
+export MONO_REGISTRY_PATH=$(mktemp -d) ok=0
+for key in RapiMgr WcesComm; do
+  out=$(echo x | mono $exe 2>&1)
+  grep -A1 '^Registry key not found:$' <<<"$out" | grep -q "Services\\\\$key$" || ok=1
+  grep -q 'Exception\|^Completed' <<<"$out" && ok=1
+  mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/system/currentcontrolset/services/rapimgr"
+done
+check "a missing key" $ok
+
 # Without rights: a user who cannot create the store is told to run as Administrator.
 dir=$(mktemp -d) && cp $exe "$dir" && chmod 755 "$dir" "$dir/WMDCRegistryUpdate.exe"
 out=$(echo x | MONO_REGISTRY_PATH="$(mktemp -d)/store" setpriv --reuid=nobody --regid=nogroup --clear-groups mono "$dir/WMDCRegistryUpdate.exe" 2>&1)
