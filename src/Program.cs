@@ -17,29 +17,29 @@ namespace WMDCRegistryUpdate
             try
             {
                 // We must have write permissions, so we open the sub-key as true [Administrator].
-                RegistryKey WcesComm_regKey = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\RapiMgr", true);
+                RegistryKey RapiMgr_regKey = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\RapiMgr", true);
                 // A missing key (the service is not installed) is reported, and nothing is changed.
-                if (WcesComm_regKey == null) { Console.WriteLine("Registry key not found:\n\t HKLM\\System\\CurrentControlSet\\Services\\RapiMgr"); return; }
+                if (RapiMgr_regKey == null) { Console.WriteLine("Registry key not found:\n\t HKLM\\System\\CurrentControlSet\\Services\\RapiMgr"); return; }
 
                 // Set Values
-                WcesComm_regKey.SetValue("SvcHostSplitDisable", 1);
+                RapiMgr_regKey.SetValue("SvcHostSplitDisable", 1);
 
 
                 // Update console
                 Console.WriteLine("Updated Registry:\n\t HKLM\\System\\CurrentControlSet\\Services\\RapiMgr SvcHostSplitDisable=1");
 
                 // We are responsible to ensure all reg keys are closed.
-                WcesComm_regKey.Close();
+                RapiMgr_regKey.Close();
 
-                // This opens the WcesComm key, whatever the variable name says. If it is missing or throws, the
+                // This opens the WcesComm key. If it is missing or throws, the
                 // RapiMgr change above has already been written and stays.
-                RegistryKey RapiMgr_regKey = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\WcesComm", true);
-                if (RapiMgr_regKey == null) { Console.WriteLine("Registry key not found:\n\t HKLM\\System\\CurrentControlSet\\Services\\WcesComm"); return; }
+                RegistryKey WcesComm_regKey = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\WcesComm", true);
+                if (WcesComm_regKey == null) { Console.WriteLine("Registry key not found:\n\t HKLM\\System\\CurrentControlSet\\Services\\WcesComm"); return; }
                 // An int value is stored as a DWORD, so SvcHostSplitDisable becomes REG_DWORD 1.
-                RapiMgr_regKey.SetValue("SvcHostSplitDisable", 1);
+                WcesComm_regKey.SetValue("SvcHostSplitDisable", 1);
                 Console.WriteLine("Updated Registry: \n\t HKLM\\System\\CurrentControlSet\\Services\\WcesComm SvcHostSplitDisable=1");
                 // We are responsible to ensure all reg keys are closed.
-                RapiMgr_regKey.Close();
+                WcesComm_regKey.Close();
                 Console.WriteLine("Completed.");
 
 
